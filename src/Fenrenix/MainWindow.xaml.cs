@@ -25,7 +25,8 @@ using Google.Apis.Gmail.v1.Data;
 using Google.Apis.Services;
 using Google.Apis.Util.Store;
 
-using Fenrenix.Properties;
+using MessagePanels;
+using MessagePanels.Properties;
 using System.Globalization;
 using Label = Google.Apis.Gmail.v1.Data.Label;
 using System.Runtime.InteropServices;

@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Diagnostics;
+using Fenrenix;
 
 namespace MessagePanels
 {
