@@ -785,10 +785,10 @@ namespace Fenrenix
                 
             try
             {
-            // Counts under 10 use the normal font, over 10 a smaller one, and over 99 the smallest
+            // Counts under 10 use the normal font, two digits a smaller one, and over 99 the smallest
             // so three digits fit in the 20 pixel badge.
             if (Convert.ToInt32(num) < 10) Icon.ContentTemplate = (DataTemplate)this.Resources["OverlayIconS"];
-            if (Convert.ToInt32(num) > 10) Icon.ContentTemplate = (DataTemplate)this.Resources["OverlayIconM"];
+            if (Convert.ToInt32(num) > 9) Icon.ContentTemplate = (DataTemplate)this.Resources["OverlayIconM"];
             if (Convert.ToInt32(num) > 99) Icon.ContentTemplate = (DataTemplate)this.Resources["OverlayIconL"];
             }
             catch { }      

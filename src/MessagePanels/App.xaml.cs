@@ -40,7 +40,7 @@ namespace MessagePanels
                         Process[] processes;
                         // Every process with this name is asked to close its main window, this one
                         // included.
-                        processes = Process.GetProcessesByName("MessagePanels");
+                        processes = Process.GetProcessesByName("Fenrenix");
                         foreach (Process p in processes)
                         {
                             p.CloseMainWindow();
