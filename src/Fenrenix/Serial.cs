@@ -10,7 +10,7 @@ namespace Fenrenix
     public static class Serial
     {
         /// <summary>
-        /// Derives the serial that a user types from his processor id and a seed: the first eight
+        /// Derives the serial that a user types from the processor id and a seed: the first eight
         /// bytes of their SHA-256 hash in hexadecimal, so another processor id gives another serial.
         /// </summary>
         public static string MakePassword(string processorId, string seed)

@@ -21,7 +21,7 @@ namespace Google.Apis.Gmail.v1
 
         public override string Name { get { return "gmail"; } }
 
-        public override string BaseUri { get { return BaseUriOverride ?? "https://gmail.googleapis.com/"; } }
+        public override string BaseUri { get { return "https://gmail.googleapis.com/"; } }
 
         public override string BasePath { get { return ""; } }
 
