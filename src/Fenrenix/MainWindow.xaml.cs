@@ -272,6 +272,9 @@ namespace Fenrenix
 
                 StreamReader stream = new System.IO.StreamReader(response.GetResponseStream());
                 string apiresult = stream.ReadToEnd();
+                // Closing the response frees its connection for the next check.
+                response.Close();
+                stream.Close();
 
 
             return apiresult; }
@@ -514,7 +517,7 @@ namespace Fenrenix
 
              string PostStr = "[\"" + user + "\",null,[],null,\"FR\",null,null,2,false,true,[null,null,[2,1,null,1,\"https://accounts.google.com/ServiceLogin?service=mail&passive=true&rm=false&continue=https://mail.google.com/mail/&ss=1&scc=1&ltmpl=default&ltmplcache=2&emr=1&osid=1\",null,[],4],1,[null,null,[]],null,null,null,true],\"" + user + "\"]";
 
-            PostStr =  "continue=https%3A%2F%2Fmail.google.com%2Fmail%2F&service=mail&rm=false&ltmpl=default&scc=1&ss=1&osid=1&emr=1&f.req=" + Uri.EscapeDataString(PostStr) + "\"&gmscoreversion=undefined&checkConnection=youtube%3A420%3A1&checkedDomains=youtube&pstMsg=1&";
+            PostStr =  "continue=https%3A%2F%2Fmail.google.com%2Fmail%2F&service=mail&rm=false&ltmpl=default&scc=1&ss=1&osid=1&emr=1&f.req=" + Uri.EscapeDataString(PostStr) + "&gmscoreversion=undefined&checkConnection=youtube%3A420%3A1&checkedDomains=youtube&pstMsg=1&";
        
        
             source = requeter(URLAddress, "POST", PostStr, TheCookies, false);
@@ -1214,7 +1217,8 @@ namespace Fenrenix
                                 try{
                                 //api requests 100 email-threads (at the most) each time
                                 var response = request.Execute();
-                                threadsResponse.AddRange(response.Threads);
+                                // A search that matches no thread answers with no thread list.
+                                if (response.Threads != null) threadsResponse.AddRange(response.Threads);
                                 request.PageToken = response.NextPageToken;
                             
                             
@@ -1224,6 +1228,10 @@ namespace Fenrenix
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine("An error occurred: " + ex.Message);
+                                    // A failed page ends the run before any thread is trashed, and
+                                    // the error takes the place of the progress.
+                                    Operation_text.Text = "An error occurred: " + ex.Message;
+                                    return;
                                 }
                                 
                             }while (!String.IsNullOrEmpty(request.PageToken));
@@ -1234,7 +1242,17 @@ namespace Fenrenix
                             // progress text repaint between requests.
                             for (int i = 0; i < threadsResponse.Count; i++)
                             {
-                                service.Users.Threads.Trash("me", threadsResponse[i].Id).Execute();
+                                try
+                                {
+                                    service.Users.Threads.Trash("me", threadsResponse[i].Id).Execute();
+                                }
+                                catch (Exception ex)
+                                {
+                                    // A failed request stops the run with the error shown, not
+                                    // with an exception out of the handler.
+                                    Operation_text.Text = "An error occurred: " + ex.Message;
+                                    return;
+                                }
                                 Console.WriteLine("trashing thread " + Convert.ToString(threadsResponse[i].Id));
 
                                 Operation_text.Text = "trashing thread " + Convert.ToString(i+1) + " / " + Convert.ToString(threadsResponse.Count);

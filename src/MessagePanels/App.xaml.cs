@@ -61,7 +61,7 @@ namespace MessagePanels
                 Title = "Gmail",
                 Arguments = "Gmail",
                 Description = "Open Gmail",
-                ApplicationPath = Assembly.GetEntryAssembly().CodeBase,
+                ApplicationPath = Assembly.GetEntryAssembly().Location,
             };
             // Each task relaunches the entry assembly with its Arguments, which the switch above
             // handles.
@@ -72,7 +72,7 @@ namespace MessagePanels
                 Title = "New Mail",
                 Arguments = "New",
                 Description = "Compose a New Mail",
-                ApplicationPath = Assembly.GetEntryAssembly().CodeBase,
+                ApplicationPath = Assembly.GetEntryAssembly().Location,
             };
             jumpList.JumpItems.Add(jumpTask2);
 
@@ -81,7 +81,7 @@ namespace MessagePanels
                 Title = "Exit",
                 Arguments = "Exit",
                 Description = "Exit",
-                ApplicationPath = Assembly.GetEntryAssembly().CodeBase,
+                ApplicationPath = Assembly.GetEntryAssembly().Location,
             };
             jumpList.JumpItems.Add(jumpTask3);
             jumpList.ShowFrequentCategory = false;

@@ -118,6 +118,9 @@ namespace MessagePanels
         
         private void button2_Click(object sender, RoutedEventArgs e)
         {
+            // A click or auto-advance that arrives while a slide's wait loop pumps the dispatcher
+            // is dropped, so each slide moves the row by one and stays inside the array.
+            if (anim_running) return;
             MainWindow mw = ((MainWindow)App.Current.MainWindow);
             // On the last row the panel does not advance. If checkBox3 is ticked, it closes
             // instead.
@@ -180,6 +183,8 @@ namespace MessagePanels
 
         private void button3_Click(object sender, RoutedEventArgs e)
         {
+            // As in button2_Click, a slide already running is left to finish.
+            if (anim_running) return;
             // Already at the first row, so there is nothing earlier to show.
             if(shown<=0) return;
             DoubleAnimation animation = new DoubleAnimation();
@@ -227,8 +232,9 @@ namespace MessagePanels
 
         private void Window_Activated(object sender, EventArgs e)
         {
-            // Every activation starts over at the first row, even if the user had browsed further.
-            shown = 0;
+            // Only the first activation, before any row is shown, starts at the first row; a later
+            // one shows the row the user browsed to again, so an action acts on that row's id.
+            if (message_id == null) shown = 0;
             message_id = extract_id(panelsdatas[shown,2]);
             textBlock1.Text = Convert.ToString(shown + 1) + "/" + count + "  (" + fullcount + ")";
             textBlock1.Text = textBlock1.Text + "\n" + panelsdatas[shown, 3].Replace("T", "  ").Replace("Z", "");
@@ -302,20 +308,22 @@ namespace MessagePanels
                 {
                     mw.SendMessageToPanel("Logging...");
 
+                    // The request is sent once more inside this try, so a second failure ends in
+                    // the error status and not in an exception out of the handler.
                     try
                     {
                         mw.SendMessageToPanel("Logging...OK");
+                        Response = mw.requeter("https://mail.google.com/mail/?&ik=" + mw.SessionKey + "&at=" + mw.gmail_at + "&t=" + message_id + "&view=up&rt=h&search=inbox&act=" + type,
+                        "GET", "", mw.TheCookies, false);
+                        if (mw.Location_Header != "") Response = mw.requeter(mw.Location_Header, "GET", "", mw.TheCookies, false);
+                        textBlock2.Text = extract_resp(Response);
+                        panelsdatas[shown, 99] = textBlock2.Text;
                     }
                     catch
                     {
                         mw.SendMessageToPanel("Logging...Error");
                         return;
                     }
-                    Response = mw.requeter("https://mail.google.com/mail/?&ik=" + mw.SessionKey + "&at=" + mw.gmail_at + "&t=" + message_id + "&view=up&rt=h&search=inbox&act=" + type,
-                    "GET", "", mw.TheCookies, false);
-                    if (mw.Location_Header != "") Response = mw.requeter(mw.Location_Header, "GET", "", mw.TheCookies, false);
-                    textBlock2.Text = extract_resp(Response);
-                    panelsdatas[shown, 99] = textBlock2.Text;
                     if (mw.checkBox3.IsChecked == true)
                     {
                         WpfSleep(2);
@@ -338,7 +346,7 @@ namespace MessagePanels
                 try
                 {
                     // The message is first looked up to get its thread id, then the whole thread
-                    // is trashed. Any failure is swallowed and leaves the status text as it was.
+                    // is trashed. A failure shows in the status text.
                     mw.service.Users.Threads.Trash("me", mw.service.Users.Messages.Get("me", message_id).Execute().ThreadId).Execute();
                     textBlock2.Text = "Thread trashed";
                     if (mw.checkBox3.IsChecked == true)
@@ -349,6 +357,7 @@ namespace MessagePanels
                 }
                 catch
                 {
+                    textBlock2.Text = "Thread not trashed";
                 }
             }
         }
@@ -379,6 +388,7 @@ namespace MessagePanels
                 }
                 catch
                 {
+                    textBlock2.Text = "Thread not spammed";
                 }
             }
         }
@@ -408,6 +418,7 @@ namespace MessagePanels
                 }
                 catch
                 {
+                    textBlock2.Text = "Thread not marked as read";
                 }
             }
         }
