@@ -109,7 +109,7 @@ namespace Fenrenix
             shortcut.Save();
         }
 
-        void deleteShortcuFromStartup(string linkName)
+        void deleteShortcutFromStartup(string linkName)
         {
             string startupfolderpath = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
             System.IO.File.Delete(startupfolderpath + "\\" + linkName + ".lnk");
@@ -1128,10 +1128,10 @@ namespace Fenrenix
         //traycloser
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            Process[] notepadProcess = Process.GetProcessesByName("Fenrenix");
+            Process[] processes = Process.GetProcessesByName("Fenrenix");
             // With a single running instance, closing only minimises the window; the window really
             // closes only when another instance is running too.
-            if (notepadProcess.Length < 2)
+            if (processes.Length < 2)
             {
                 e.Cancel = true;
                 this.WindowState = WindowState.Minimized;
@@ -1320,7 +1320,7 @@ namespace Fenrenix
             // is turning autostart off.
             if ((bool)checkBox2.IsChecked)
             {
-                deleteShortcuFromStartup("Fenrenix");
+                deleteShortcutFromStartup("Fenrenix");
             }
             else
             {
