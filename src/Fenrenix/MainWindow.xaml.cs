@@ -1280,7 +1280,7 @@ namespace Fenrenix
 
             // The button caption is rebuilt from both the date and the folder whenever either
             // changes; the confirmation dialog repeats this caption.
-            Button_go.Content = "Trash threads older than " + datepicker.SelectedDate.Value.Date.ToShortDateString() + " from " + (string)combo_folder_list.SelectedValue;
+            Button_go.Content = "Trash threads older than " + datepicker.SelectedDate.Value.Date.ToShortDateString() + " from " + combo_folder_list.SelectedValue;
         }
 
         private void Datepicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
@@ -1288,7 +1288,7 @@ namespace Fenrenix
            
 
          
-            Button_go.Content = "Trash threads older than " + datepicker.SelectedDate.Value.Date.ToShortDateString() + " from " + (string)combo_folder_list.SelectedValue;
+            Button_go.Content = "Trash threads older than " + datepicker.SelectedDate.Value.Date.ToShortDateString() + " from " + combo_folder_list.SelectedValue;
 
         }
         #endregion

@@ -24,7 +24,7 @@ namespace MessagePanels
 
         private void button1_Click(object sender, RoutedEventArgs e)
         {
-            Clipboard.SetData(DataFormats.Text, (Object)label2.Content);
+            Clipboard.SetData(DataFormats.Text, label2.Content);
         }
 
         private void button3_Click(object sender, RoutedEventArgs e)

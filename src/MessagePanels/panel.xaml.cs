@@ -39,7 +39,7 @@ namespace MessagePanels
             // The nested frame ends once the dispatcher reaches Background priority, so every
             // queued item of higher priority runs first.
             DispatcherFrame frame = new DispatcherFrame(true);
-            var x = Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
             new SendOrPostCallback(
                 delegate (object arg)
                 {
